@@ -50,10 +50,10 @@ public class AdsController : MonoBehaviour {
 	void Update () {
 		scores.text = enemyController.scores + "/200";
 		Debug.Log (enemyController.scores);
-		// The win branch only runs when the label text equals "200" and no "zombie_regular" object
+		// The win branch only runs when the label reads "200/200" and no "zombie_regular" object
 		// is left; Update keeps calling it every frame after that, so StartCoroutine can be
 		// entered more than once.
-		if(scores.text == "200")
+		if(scores.text == "200/200")
 		{
 			if(GameObject.Find("zombie_regular")==null)
 			{

@@ -36,7 +36,7 @@ public class SmoothFollow : MonoBehaviour {
 	
 	
 	void On_JoystickMove (MovingJoystick move){
-		if(move.joystickName == "Movejoystick"){
+		if(move.joystickName == "Move_Turn_Joystick"){
 			vX = move.joystickAxis.x;
 			vY = move.joystickAxis.y;
 		}
