@@ -12,7 +12,6 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
-		public static readonly Vector2 zero = new Vector2 (0, 0);
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
 
 		public static Vector2 operator - (Vector2 a, Vector2 b) {
