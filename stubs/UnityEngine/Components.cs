@@ -46,19 +46,11 @@ namespace UnityEngine {
 	public static class Physics {
 		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>> ();
 
-		static List<Collider> Colliders () {
-			List<Collider> all = new List<Collider> ();
-			foreach (GameObject g in Engine.objects) {
-				if (g.activeInHierarchy) all.AddRange (g.components.FindAll (c => c is Collider).ConvertAll (c => (Collider)c));
-			}
-			return all;
-		}
-
 		// The nearest collider along the ray, skipping one that holds the ray's origin.
 		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
 			hitInfo = new RaycastHit ();
 			float nearest = float.MaxValue;
-			foreach (Collider c in Colliders ()) {
+			foreach (Collider c in Engine.All<Collider> ()) {
 				float t = c.bounds.Enter (origin, direction);
 				if (t >= 0 && t < nearest && !c.bounds.Contains (origin)) {
 					nearest = t;
@@ -70,10 +62,8 @@ namespace UnityEngine {
 
 		// Moves the bodies, then tells both objects of each pair of boxes that began to overlap.
 		internal static void Step () {
-			foreach (GameObject g in Engine.objects) {
-				if (g.activeInHierarchy && g.rigidbody != null) g.transform.position += g.rigidbody.velocity * Time.deltaTime;
-			}
-			List<Collider> all = Colliders ();
+			foreach (Rigidbody body in Engine.All<Rigidbody> ()) body.transform.position += body.velocity * Time.deltaTime;
+			List<Collider> all = Engine.All<Collider> ();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>> ();
 			for (int i = 0; i < all.Count; i++) {
 				for (int j = i + 1; j < all.Count; j++) {

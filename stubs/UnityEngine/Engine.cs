@@ -41,16 +41,17 @@ namespace UnityEngine {
 			objects.Remove (g);
 		}
 
-		static List<MonoBehaviour> Scripts () {
-			List<MonoBehaviour> all = new List<MonoBehaviour> ();
+		// The components of a type on active objects.
+		internal static List<T> All<T> () where T : Component {
+			List<T> all = new List<T> ();
 			foreach (GameObject g in objects) {
-				if (g.activeInHierarchy) all.AddRange (g.components.FindAll (c => c is MonoBehaviour).ConvertAll (c => (MonoBehaviour)c));
+				if (g.activeInHierarchy) all.AddRange (g.components.FindAll (c => c is T).ConvertAll (c => (T)c));
 			}
 			return all;
 		}
 
 		static void SendLive (string message) {
-			foreach (MonoBehaviour b in Scripts ()) {
+			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (b.live) b.Send (message);
 			}
 		}
@@ -59,14 +60,14 @@ namespace UnityEngine {
 		public static void Step () {
 			Time.frameCount++;
 			Time.time = Time.frameCount * Time.deltaTime;
-			foreach (MonoBehaviour b in Scripts ()) {
+			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (b.live && !b.started) {
 					b.started = true;
 					b.Send ("Start");
 				}
 			}
 			SendLive ("Update");
-			foreach (MonoBehaviour b in Scripts ()) {
+			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (b.gameObject.activeInHierarchy) b.RunRoutines ();
 			}
 			SendLive ("LateUpdate");
@@ -74,11 +75,11 @@ namespace UnityEngine {
 			Mouse ();
 			screen.Clear ();
 			SendLive ("OnGUI");
-			foreach (GameObject g in objects) {
-				GUIText text = g.GetComponent<GUIText> ();
-				GUITexture texture = g.GetComponent<GUITexture> ();
-				if (text != null && text.live) screen.Add ("text " + text.text);
-				if (texture != null && texture.live) screen.Add ("inset " + texture.pixelInset + " " + g.name);
+			foreach (GUIText text in All<GUIText> ()) {
+				if (text.enabled) screen.Add ("text " + text.text);
+			}
+			foreach (GUITexture texture in All<GUITexture> ()) {
+				if (texture.enabled) screen.Add ("inset " + texture.pixelInset + " " + texture.name);
 			}
 			foreach (GameObject g in objects.ToArray ()) {
 				if (g.destroyAt <= Time.time) Kill (g);
