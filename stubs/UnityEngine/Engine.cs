@@ -17,7 +17,6 @@ namespace UnityEngine {
 		// Starts the game afresh at a level, the clock and the input at zero.
 		public static void Begin (int level) {
 			Time.frameCount = 0;
-			Time.time = 0;
 			Input.mouseHeld = Input.wasHeld = false;
 			Input.keys.Clear ();
 			quit = false;
@@ -59,7 +58,6 @@ namespace UnityEngine {
 		// One frame of Time.deltaTime seconds.
 		public static void Step () {
 			Time.frameCount++;
-			Time.time = Time.frameCount * Time.deltaTime;
 			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (b.live && !b.started) {
 					b.started = true;
@@ -132,9 +130,9 @@ namespace UnityEngine {
 	// A fixed step a frame, no wall clock, so runs repeat exactly.
 	public static class Time {
 		public static float deltaTime = 0.02f;
-		public static float time;
 		internal static int frameCount;
 
+		public static float time { get { return frameCount * deltaTime; } }
 		public static float realtimeSinceStartup { get { return time; } }
 	}
 
