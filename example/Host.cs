@@ -40,7 +40,7 @@ public static class Host {
 			Input.keys.Remove (KeyCode.Space);
 			break;
 		case "wait":
-			int frames = (int)Math.Round (float.Parse (word [1]) / Time.deltaTime);
+			int frames = (int)Math.Round (float.Parse (word [1]) / Time.fixedDeltaTime);
 			for (int i = 1; i < frames && !Engine.quit; i++) Engine.Step ();
 			break;
 		case "show":

@@ -94,6 +94,7 @@ public class AdsController : MonoBehaviour {
 	{
 		if (btnName == "btnPause") {
 			isShowPause=true;
+			Time.timeScale = 0;
 			adMobUIManager.OnGameOver();//广告
 		}
 	}
@@ -106,11 +107,13 @@ public class AdsController : MonoBehaviour {
 			// centre, one row each.
 			if(GUI.Button(new Rect(Screen.width/2-200/2,Screen.height/2-60,200,60),string.Empty,restartStyle))
 			{
+				Time.timeScale = 1;
 				Application.LoadLevel(0);
 			}
 			if(GUI.Button(new Rect(Screen.width/2-200/2,Screen.height/2-60+60,200,60),string.Empty,returnStyle))
 			{
 				isShowPause=false;
+				Time.timeScale = 1;
 			}
 			if(GUI.Button(new Rect(Screen.width/2-200/2,Screen.height/2-60+60+60,200,60),string.Empty,exitStyle))
 			{

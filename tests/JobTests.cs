@@ -58,13 +58,17 @@ public class JobTests {
 	[Fact]
 	public void PauseMenuRestartsReturnsAndExits () {
 		Host.Start (1);
-		Play ("tap 750 30");
+		Play ("tap 750 30", "wait 1");
 		Assert.Contains ("button 300,180 200x60 restart", Engine.screen);
 		Assert.Contains ("ad: full-screen ad requested", said.ToString ());
-		Play ("tap 400 270", "show");
+		Assert.Equal (150, Bar);
+		Play ("tap 400 270", "wait 1");
 		Assert.DoesNotContain ("button 300,180 200x60 restart", Engine.screen);
+		Assert.Equal (145, Bar);
 		Play ("tap 750 30", "tap 400 210");
 		Assert.Equal (0, Application.loadedLevel);
+		Play ("tap 400 210", "wait 1");
+		Assert.Equal (145, Bar);
 		Host.Start (1);
 		Play ("tap 750 30", "tap 400 330");
 		Assert.True (Engine.quit);

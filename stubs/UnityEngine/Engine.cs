@@ -17,6 +17,8 @@ namespace UnityEngine {
 		// Starts the game afresh at a level, the clock and the input at zero.
 		public static void Begin (int level) {
 			Time.frameCount = 0;
+			Time.frames = 0;
+			Time.timeScale = 1;
 			Input.mouseHeld = Input.wasHeld = false;
 			Input.keys.Clear ();
 			quit = false;
@@ -58,6 +60,7 @@ namespace UnityEngine {
 		// One frame of Time.deltaTime seconds.
 		public static void Step () {
 			Time.frameCount++;
+			Time.frames += Time.timeScale;
 			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (b.live && !b.started) {
 					b.started = true;
@@ -69,7 +72,8 @@ namespace UnityEngine {
 				if (b.gameObject.activeInHierarchy) b.RunRoutines ();
 			}
 			SendLive ("LateUpdate");
-			Physics.Step ();
+			// Physics steps on game time, so not while it stands still.
+			if (Time.timeScale > 0) Physics.Step ();
 			Mouse ();
 			screen.Clear ();
 			SendLive ("OnGUI");
@@ -127,13 +131,17 @@ namespace UnityEngine {
 		}
 	}
 
-	// A fixed step a frame, no wall clock, so runs repeat exactly.
+	// A fixed step a frame, no wall clock, so runs repeat exactly; game time moves by the step
+	// times timeScale, real time by the step alone.
 	public static class Time {
-		public static float deltaTime = 0.02f;
+		public static float fixedDeltaTime = 0.02f;
+		public static float timeScale = 1;
 		internal static int frameCount;
+		internal static float frames;
 
-		public static float time { get { return frameCount * deltaTime; } }
-		public static float realtimeSinceStartup { get { return time; } }
+		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
+		public static float time { get { return frames * fixedDeltaTime; } }
+		public static float realtimeSinceStartup { get { return frameCount * fixedDeltaTime; } }
 	}
 
 	public enum KeyCode { Space }
