@@ -178,6 +178,8 @@ public class JoystickEvent : MonoBehaviour {
 		if(collision.gameObject.tag =="LaserSphere")
 		{
 			Destroy(gameObject);//使角色消失
+			Application.LoadLevel (3);
+			adMobUIManager.OnGameOver();//广告
 		}
 	}
 

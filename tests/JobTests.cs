@@ -231,11 +231,13 @@ public class JobTests {
 		GameObject zombie = FirstZombie;
 		GameObject fist = new GameObject ("fist") { tag = "fightCollider" };
 		fist.AddComponent<Collider> ().center = zombie.transform.position + new Vector3 (0, 1, 0);
-		GameObject ball = new GameObject ("ball") { tag = "LaserSphere" };
-		ball.AddComponent<Collider> ().center = new Vector3 (0, 1, 0);
 		Play ("show");
 		Assert.True (zombie == null);
 		Assert.Equal (20, enemyController.scores);
+		GameObject ball = new GameObject ("ball") { tag = "LaserSphere" };
+		ball.AddComponent<Collider> ().center = new Vector3 (0, 1, 0);
+		Play ("show");
 		Assert.Null (Hero);
+		Assert.Equal (3, Application.loadedLevel);
 	}
 }
