@@ -84,6 +84,7 @@ public class enemyController : MonoBehaviour {
  			velocity.y -= Time.deltaTime * 10.0f;
 		}
 		if(characterController.isGrounded){
+			velocity.y = 0;
 			// PatrolArea acts on the state that MoveAtPlayer chose on the previous grounded frame.
 			DestroyMonster();
 			PatrolArea();
