@@ -17,7 +17,7 @@ namespace UnityEngine {
 		// Starts the game afresh at a level, the clock and the input at zero.
 		public static void Begin (int level) {
 			Time.frameCount = 0;
-			Time.frames = 0;
+			Time.gameFrames = 0;
 			Time.timeScale = 1;
 			Input.mouseHeld = Input.wasHeld = false;
 			Input.keys.Clear ();
@@ -60,7 +60,7 @@ namespace UnityEngine {
 		// One frame of Time.deltaTime seconds.
 		public static void Step () {
 			Time.frameCount++;
-			Time.frames += Time.timeScale;
+			Time.gameFrames += Time.timeScale;
 			foreach (MonoBehaviour b in All<MonoBehaviour> ()) {
 				if (b.live && !b.started) {
 					b.started = true;
@@ -137,10 +137,10 @@ namespace UnityEngine {
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1;
 		internal static int frameCount;
-		internal static float frames;
+		internal static float gameFrames;
 
 		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
-		public static float time { get { return frames * fixedDeltaTime; } }
+		public static float time { get { return gameFrames * fixedDeltaTime; } }
 		public static float realtimeSinceStartup { get { return frameCount * fixedDeltaTime; } }
 	}
 
