@@ -125,7 +125,7 @@ public class JoystickEvent : MonoBehaviour {
 		}
 		float targetAngle = transform.eulerAngles.y;
 		float rotateSpeed = 60*Time.deltaTime;
-		float newAngle = Mathf.MoveTowardsAngle ((float)sorceRotation.y, (float)targetAngle, rotateSpeed);
+		float newAngle = Mathf.MoveTowardsAngle (sorceRotation.y, targetAngle, rotateSpeed);
 		transform.eulerAngles = new Vector3 (0, newAngle, 0);
 	}
 
@@ -210,7 +210,7 @@ public class JoystickEvent : MonoBehaviour {
 			// if the hero has fallen to y <= -7 when hit.
 			playHelth-=5;
 			Debug.Log(playHelth);
-			bloodGreen.pixelInset = new Rect (0, 0, (float)playHelth,21);
+			bloodGreen.pixelInset = new Rect (0, 0, playHelth,21);
 			if (playHelth <= 0||transform.position.y<=-7) {
 				if (animator) {
 					AnimatorStateInfo currentBaseState = animator.GetCurrentAnimatorStateInfo (0);
@@ -232,11 +232,11 @@ public class JoystickEvent : MonoBehaviour {
 			// Healing is +50 capped at maxHelth, for example 120 becomes 150, not 170.
 			int hp = playHelth+50;
 			if(hp>maxHelth){
-				playHelth=(int)Mathf.Round(maxHelth);
+				playHelth=maxHelth;
 			}else{
 				playHelth=hp;
 			}
-			bloodGreen.pixelInset = new Rect (0, 0, (float)playHelth,21);
+			bloodGreen.pixelInset = new Rect (0, 0, playHelth,21);
 		}
 	}
 

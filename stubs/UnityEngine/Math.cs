@@ -157,10 +157,6 @@ namespace UnityEngine {
 			float d = DeltaAngle (current, target);
 			return Math.Abs (d) <= maxDelta ? target : current + Math.Sign (d) * maxDelta;
 		}
-
-		public static float Round (float f) {
-			return (float)Math.Round (f);
-		}
 	}
 
 	public static class Random {
