@@ -104,7 +104,7 @@ public class JoystickEvent : MonoBehaviour {
 			    	if (dist < minDist) 
 		      		{
 		      		 	minDist = dist;
-		      		 	targetZombie = zombies[i].gameObject;
+		      		 	targetZombie = zombies[i];
 		      		}
 			}
 	   }
@@ -255,7 +255,7 @@ public class JoystickEvent : MonoBehaviour {
 		if(characterController.isGrounded){
 			// Horizontal motion is always zero here; only the vertical speed from jumping and
 			// gravity moves the controller.
-			moveDirection = new Vector3(0,0,0);
+			moveDirection = Vector3.zero;
 			//跳
 			if (Input.GetKey(KeyCode.Space)||isJump==true)
 			{
@@ -342,7 +342,6 @@ public class JoystickEvent : MonoBehaviour {
 		     isJump = false;
 			if(animator)
 			{
-				AnimatorStateInfo currentBaseState=animator.GetCurrentAnimatorStateInfo(0);
 				animator.SetBool("IsJump",false);
 				animator.SetBool("IsIdle",true);
 			}

@@ -68,7 +68,6 @@ namespace UnityEngine {
 			return new GameObject (name, false);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy {
 			get { return !destroyed && inScene && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
