@@ -32,12 +32,12 @@ public class LaserBoxController : MonoBehaviour {
 		if(isShoot){
 			// Real time is used, so the 2-second gap ignores Time.timeScale.
 			if(Time.realtimeSinceStartup - lastFireTime > 2){
-				GameObject earthIns = (GameObject)Instantiate(goBullet,laserSpherePos.position,Quaternion.identity);
+				GameObject bullet = (GameObject)Instantiate(goBullet,laserSpherePos.position,Quaternion.identity);
 				Vector3 target = new Vector3(player.transform.position.x,player.transform.position.y+0.3f,player.transform.position.z); 
 				// The impulse grows with distance: a player 4 units away gives a push of magnitude
 				// 6.
-				earthIns.rigidbody.AddForce((target-(transform.position))*1.5f,ForceMode.Impulse);
-				Destroy(earthIns,2);
+				bullet.rigidbody.AddForce((target-(transform.position))*1.5f,ForceMode.Impulse);
+				Destroy(bullet,2);
 				lastFireTime = Time.realtimeSinceStartup;
 			}
 		}
