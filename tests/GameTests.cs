@@ -5,12 +5,12 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, through the scenes that example/ builds, then the rules the
-// jobs rest on. Output and logs are read as the player would see them.
-public class JobTests {
+// One test for each thing the game does, through the scenes that example/ builds, then the rules
+// those rest on. Output and logs are read as the player would see them.
+public class GameTests {
 	StringWriter said = new StringWriter ();
 
-	public JobTests () {
+	public GameTests () {
 		Console.SetOut (said);
 		Console.SetError (said);
 	}
