@@ -70,7 +70,6 @@ public static class Scenes {
 		Make ("chest_large_gold", null, 0, 0, 0, chest.transform).AddComponent<Renderer> ();
 		chest.AddComponent<GemsController> ();
 
-		// The NPC stands between the laser box and the hero's start.
 		GameObject bullet = GameObject.Prefab ("LaserSphere");
 		bullet.tag = "LaserSphere";
 		bullet.AddComponent<Rigidbody> ();
@@ -88,6 +87,7 @@ public static class Scenes {
 		box.AddComponent<PlayRotation> ().speed = 30;
 
 		Body<Collider> (Make ("HealthUp", "HealthUp", 0, 0, -4, null), true, 2);
+		// The NPC stands between the laser box and the hero's start.
 		GameObject npc = Make ("NPC", null, 6, 0, 0, null);
 		Body<Collider> (npc, false, 2);
 		NPC bar = npc.AddComponent<NPC> ();
