@@ -57,7 +57,7 @@ namespace UnityEngine {
 			}
 		}
 
-		// One frame of Time.deltaTime seconds.
+		// One frame: Time.fixedDeltaTime of real time, Time.deltaTime of game time.
 		public static void Step () {
 			Time.frameCount++;
 			Time.gameFrames += Time.timeScale;
